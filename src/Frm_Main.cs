@@ -66,6 +66,11 @@ namespace draveza
       Task.Run((Action) (() => this.GetJPM("")));
     }
 
+    private void InitDB()
+    {
+      BaseForm.api.db.CodeFirst.InitTables<DravezaUrl>();
+    }
+
     public void InitializeChromium()
     {
       try
@@ -135,7 +140,7 @@ namespace draveza
         this.chromes = new Dictionary<string, ChromiumWebBrowser>();
         List<DravezaUrl> list = BaseForm.api.DravezaUrlGetList("", "");
         UITabControl uiTabControlMain = this.uiTabControl_Main;
-        foreach (TabPage tabPage in uiTabControlMain.TabPages)
+        foreach (TabPage tabPage in new System.Collections.ArrayList((System.Collections.ICollection) uiTabControlMain.TabPages))
         {
           if (!(tabPage.Name == "tPge_index"))
             uiTabControlMain.TabPages.Remove(tabPage);

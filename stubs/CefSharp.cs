@@ -1,0 +1,90 @@
+// Plain stand-in for CefSharp (the Chromium renderer), which is not rebuilt here: a browser
+// is a control that shows its address, and its developer tools a window about that browser.
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace CefSharp
+{
+  public enum CefState
+  {
+    Enabled,
+  }
+
+  public interface IRequestContext
+  {
+  }
+
+  public interface IWindowInfo
+  {
+  }
+
+  public interface IBrowserSettings
+  {
+    CefState FileAccessFromFileUrls { get; set; }
+
+    CefState UniversalAccessFromFileUrls { get; set; }
+  }
+
+  public class BrowserSettings : IBrowserSettings
+  {
+    public BrowserSettings(bool autoDispose)
+    {
+    }
+
+    public CefState FileAccessFromFileUrls { get; set; }
+
+    public CefState UniversalAccessFromFileUrls { get; set; }
+  }
+
+  public class CefSettingsBase
+  {
+    public string Locale { get; set; }
+
+    public string CachePath { get; set; }
+
+    public Dictionary<string, string> CefCommandLineArgs { get; } = new Dictionary<string, string>();
+  }
+
+  public class CefSettings : CefSettingsBase
+  {
+  }
+
+  public static class Cef
+  {
+    public static bool IsInitialized { get; private set; }
+
+    public static bool Initialize(CefSettingsBase settings)
+    {
+      Cef.IsInitialized = true;
+      return true;
+    }
+
+    public static void GetGlobalCookieManager()
+    {
+    }
+  }
+}
+
+namespace CefSharp.WinForms
+{
+  public class ChromiumWebBrowser : Label
+  {
+    public ChromiumWebBrowser(string address, IRequestContext requestContext)
+    {
+      this.Text = address;
+    }
+
+    public IBrowserSettings BrowserSettings { get; set; }
+
+    public void ShowDevTools(IWindowInfo windowInfo, int inspectElementAtX, int inspectElementAtY)
+    {
+      Form form = new Form() { Text = "DevTools - " + this.Text };
+      form.Controls.Add((Control) new Label()
+      {
+        Dock = DockStyle.Fill,
+        Text = "地址: " + this.Text + "\nFileAccessFromFileUrls: " + this.BrowserSettings.FileAccessFromFileUrls + "\nUniversalAccessFromFileUrls: " + this.BrowserSettings.UniversalAccessFromFileUrls
+      });
+      form.Show((IWin32Window) this.FindForm());
+    }
+  }
+}
