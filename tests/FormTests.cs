@@ -86,5 +86,44 @@ namespace draveza.Tests
         Assert.Contains(Application.OpenForms.Cast<Form>(), form => form.Text.Contains("https://www.baidu.com"));
       }
     }
+
+    private static Frm_UrlUpdate Save(Frm_UrlUpdate dialog, string serial, string name, string url)
+    {
+      Find<TextBox>(dialog, "uiTBox_serial").Text = serial;
+      Find<TextBox>(dialog, "uiTBox_name").Text = name;
+      Find<TextBox>(dialog, "uiTBox_url").Text = url;
+      Find<Button>(dialog, "uiBtn_Save").PerformClick();
+      return dialog;
+    }
+
+    private static Frm_UrlUpdate ShowUpdate(int id)
+    {
+      Frm_UrlUpdate dialog = new Frm_UrlUpdate(id);
+      dialog.Show();
+      return dialog;
+    }
+
+    [Fact]
+    public void AddingSavesLinkWithItsInitialsAndMainFindsIt()
+    {
+      Assert.Equal(DialogResult.OK, Save(ShowUpdate(0), "", "淘宝网", "https://www.taobao.com").DialogResult);
+      using (Frm_Main main = ShowMain())
+      {
+        Assert.Equal(new[] { "淘宝网" }, Query(main, "tbw", ""));
+        Assert.Equal(0, BaseForm.api.DravezaUrlGetList("淘宝网", "").Single().serial);
+      }
+    }
+
+    [Fact]
+    public void EditingShowsSavedValuesAndSavesChange()
+    {
+      int id = BaseForm.api.DravezaUrlGetList("百度", "").Single().id;
+      Frm_UrlUpdate dialog = ShowUpdate(id);
+      Assert.Equal(new[] { "2", "百度", "https://www.baidu.com" }, new[] { "uiTBox_serial", "uiTBox_name", "uiTBox_url" }.Select(name => Find<TextBox>(dialog, name).Text));
+      Save(dialog, "3", "百度搜索", "https://www.baidu.com/s");
+      DravezaUrl saved = BaseForm.api.DravezaUrlGet(id);
+      Assert.Equal(new object[] { 3, "百度搜索", "BDSS", "https://www.baidu.com/s" }, new object[] { saved.serial, saved.name, saved.jpm, saved.url });
+      Assert.Equal(2, BaseForm.api.DravezaUrlGetList("", "").Count);
+    }
   }
 }
