@@ -100,7 +100,8 @@ namespace draveza
 
     public void ShowWindow<T>(Form owner, T form) where T : Form
     {
-      form.ShowDialog((IWin32Window) owner);
+      using (form)
+        form.ShowDialog((IWin32Window) owner);
     }
 
     public bool ShowAskDialog(string msg, bool showMask)

@@ -143,7 +143,10 @@ namespace draveza
         foreach (TabPage tabPage in new System.Collections.ArrayList((System.Collections.ICollection) uiTabControlMain.TabPages))
         {
           if (!(tabPage.Name == "tPge_index"))
+          {
             uiTabControlMain.TabPages.Remove(tabPage);
+            tabPage.Dispose();
+          }
         }
         foreach (DravezaUrl dravezaUrl in list)
         {

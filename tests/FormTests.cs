@@ -68,7 +68,9 @@ namespace draveza.Tests
     {
       using (Frm_Main main = ShowMain())
       {
+        ChromiumWebBrowser oldBrowser = Tabs(main)[2].Controls.OfType<ChromiumWebBrowser>().Single();
         Assert.Equal(new[] { "百度" }, Query(main, "百", ""));
+        Assert.True(oldBrowser.IsDisposed);
         Assert.Equal(new[] { "中国政府网" }, Query(main, "zgz", ""));
         Assert.Equal(new[] { "中国政府网" }, Query(main, "", "gov"));
         Assert.Empty(Query(main, "百", "gov"));
