@@ -16,7 +16,7 @@ namespace draveza
 {
   public class Frm_Main : BaseForm
   {
-    private IContainer components = (IContainer) null;
+    private IContainer components = null;
     private StatusStrip statusStrip1;
     private UIStyleManager uiStyleManager_main;
     private UITabControl uiTabControl_Main;
@@ -43,8 +43,7 @@ namespace draveza
     protected override void Form_KeyDown(object sender, KeyEventArgs e)
     {
       base.Form_KeyDown(sender, e);
-      Keys keyCode = e.KeyCode;
-      if (keyCode != Keys.F1)
+      if (e.KeyCode != Keys.F1)
         return;
       this.DravezaUrlAdd();
     }
@@ -61,9 +60,9 @@ namespace draveza
     {
       base.InitForm();
       this.InitDB();
-      BaseForm.InitDataGridView((DataGridView) this.uiDG_list);
+      BaseForm.InitDataGridView(this.uiDG_list);
       this.uiDG_list.CellContentClick += new DataGridViewCellEventHandler(this.UiDG_list_CellContentClick);
-      Task.Run((Action) (() => this.GetJPM("")));
+      Task.Run(() => this.GetJPM(""));
     }
 
     private void InitDB()
@@ -83,7 +82,7 @@ namespace draveza
         cefSettings.CefCommandLineArgs.Add("disable-session-storage", "0");
         cefSettings.CefCommandLineArgs.Add("disable-gpu", "0");
         cefSettings.CefCommandLineArgs.Add("enable-media-stream", "1");
-        Cef.Initialize((CefSettingsBase) cefSettings);
+        Cef.Initialize(cefSettings);
         Cef.GetGlobalCookieManager();
       }
       catch (Exception ex)
@@ -94,14 +93,13 @@ namespace draveza
 
     private void UiDG_list_CellContentClick(object sender, DataGridViewCellEventArgs e)
     {
-      this.dgCellContentAction<DravezaUrl>(sender, e, (Action<DataGridView, DravezaUrl, string>) ((dg, item, name) =>
+      this.dgCellContentAction<DravezaUrl>(sender, e, (dg, item, name) =>
       {
-        string str = name;
-        if (!(str == "btn_Details"))
+        if (name != "btn_Details")
           return;
-        this.ShowWindow<Frm_UrlUpdate>((Form) this, new Frm_UrlUpdate(item.id));
+        this.ShowWindow(this, new Frm_UrlUpdate(item.id));
         this.Frm_QueryData();
-      }));
+      });
     }
 
     protected override void QueryData()
@@ -128,7 +126,7 @@ namespace draveza
 
     private void DravezaUrlAdd()
     {
-      this.ShowWindow<Frm_UrlUpdate>((Form) this, new Frm_UrlUpdate(0));
+      this.ShowWindow(this, new Frm_UrlUpdate(0));
       this.Frm_QueryData();
     }
 
@@ -139,12 +137,11 @@ namespace draveza
         this.chromes.Clear();
         this.chromes = new Dictionary<string, ChromiumWebBrowser>();
         List<DravezaUrl> list = BaseForm.api.DravezaUrlGetList("", "");
-        UITabControl uiTabControlMain = this.uiTabControl_Main;
-        foreach (TabPage tabPage in new System.Collections.ArrayList((System.Collections.ICollection) uiTabControlMain.TabPages))
+        foreach (TabPage tabPage in new System.Collections.ArrayList(this.uiTabControl_Main.TabPages))
         {
-          if (!(tabPage.Name == "tPge_index"))
+          if (tabPage.Name != "tPge_index")
           {
-            uiTabControlMain.TabPages.Remove(tabPage);
+            this.uiTabControl_Main.TabPages.Remove(tabPage);
             tabPage.Dispose();
           }
         }
@@ -155,14 +152,14 @@ namespace draveza
           tabPage.Text = dravezaUrl.name;
           if (!Cef.IsInitialized)
             this.InitializeChromium();
-          ChromiumWebBrowser chromBrowser = new ChromiumWebBrowser(dravezaUrl.url, (IRequestContext) null);
-          BrowserSettings browserSettings = new BrowserSettings(false);
+          ChromiumWebBrowser chromBrowser = new ChromiumWebBrowser(dravezaUrl.url);
+          BrowserSettings browserSettings = new BrowserSettings();
           browserSettings.FileAccessFromFileUrls = CefState.Enabled;
           browserSettings.UniversalAccessFromFileUrls = CefState.Enabled;
-          chromBrowser.BrowserSettings = (IBrowserSettings) browserSettings;
-          tabPage.Controls.Add((Control) chromBrowser);
+          chromBrowser.BrowserSettings = browserSettings;
+          tabPage.Controls.Add(chromBrowser);
           chromBrowser.Dock = DockStyle.Fill;
-          uiTabControlMain.TabPages.Add(tabPage);
+          this.uiTabControl_Main.TabPages.Add(tabPage);
           this.chromes.Add(dravezaUrl.name, chromBrowser);
         }
       }
@@ -197,7 +194,7 @@ namespace draveza
         string text = this.uiTabControl_Main.SelectedTab.Text;
         if (!this.chromes.ContainsKey(text))
           return;
-        this.chromes[text].ShowDevTools((IWindowInfo) null, 0, 0);
+        this.chromes[text].ShowDevTools();
       }
       catch (Exception ex)
       {

@@ -10,14 +10,6 @@ namespace CefSharp
     Enabled,
   }
 
-  public interface IRequestContext
-  {
-  }
-
-  public interface IWindowInfo
-  {
-  }
-
   public interface IBrowserSettings
   {
     CefState FileAccessFromFileUrls { get; set; }
@@ -27,10 +19,6 @@ namespace CefSharp
 
   public class BrowserSettings : IBrowserSettings
   {
-    public BrowserSettings(bool autoDispose)
-    {
-    }
-
     public CefState FileAccessFromFileUrls { get; set; }
 
     public CefState UniversalAccessFromFileUrls { get; set; }
@@ -69,14 +57,14 @@ namespace CefSharp.WinForms
 {
   public class ChromiumWebBrowser : Label
   {
-    public ChromiumWebBrowser(string address, IRequestContext requestContext)
+    public ChromiumWebBrowser(string address)
     {
       this.Text = address;
     }
 
     public IBrowserSettings BrowserSettings { get; set; }
 
-    public void ShowDevTools(IWindowInfo windowInfo, int inspectElementAtX, int inspectElementAtY)
+    public void ShowDevTools()
     {
       Form form = new Form() { Text = "DevTools - " + this.Text };
       form.Controls.Add((Control) new Label()
