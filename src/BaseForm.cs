@@ -17,11 +17,11 @@ namespace draveza
       this.KeyPreview = true;
       this.KeyDown += new KeyEventHandler(this.Form_KeyDown);
       this.FormClosing += new FormClosingEventHandler(this.Form_Closing);
-      this.Load += (EventHandler) ((sender, e) =>
+      this.Load += (sender, e) =>
       {
         this.InitForm();
         this.Frm_QueryData();
-      });
+      };
     }
 
     protected virtual void Form_KeyDown(object sender, KeyEventArgs e)
@@ -77,7 +77,7 @@ namespace draveza
         {
           DataGridViewColumn column = attr.type == ColumnType.Button
             ? (DataGridViewColumn) new DataGridViewButtonColumn() { Text = attr.headerText, UseColumnTextForButtonValue = true }
-            : (DataGridViewColumn) new DataGridViewTextBoxColumn() { DataPropertyName = attr.name };
+            : new DataGridViewTextBoxColumn() { DataPropertyName = attr.name };
           column.Name = attr.name;
           column.HeaderText = attr.headerText;
           column.Width = attr.width;
@@ -101,7 +101,7 @@ namespace draveza
     public void ShowWindow<T>(Form owner, T form) where T : Form
     {
       using (form)
-        form.ShowDialog((IWin32Window) owner);
+        form.ShowDialog(owner);
     }
 
     public bool ShowAskDialog(string msg, bool showMask)

@@ -8,7 +8,7 @@ namespace draveza
     [STAThread]
     private static void Main()
     {
-      Application.Run((Form) new Frm_Main());
+      Application.Run(new Frm_Main());
     }
   }
 }

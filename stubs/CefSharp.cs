@@ -43,7 +43,7 @@ namespace CefSharp
 
     public static bool Initialize(CefSettingsBase settings)
     {
-      Cef.IsInitialized = true;
+      IsInitialized = true;
       return true;
     }
 
@@ -67,12 +67,12 @@ namespace CefSharp.WinForms
     public void ShowDevTools()
     {
       Form form = new Form() { Text = "DevTools - " + this.Text };
-      form.Controls.Add((Control) new Label()
+      form.Controls.Add(new Label()
       {
         Dock = DockStyle.Fill,
         Text = "地址: " + this.Text + "\nFileAccessFromFileUrls: " + this.BrowserSettings.FileAccessFromFileUrls + "\nUniversalAccessFromFileUrls: " + this.BrowserSettings.UniversalAccessFromFileUrls
       });
-      form.Show((IWin32Window) this.FindForm());
+      form.Show(this.FindForm());
     }
   }
 }

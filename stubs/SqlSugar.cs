@@ -62,7 +62,7 @@ namespace SqlSugar
     {
       List<T> rows = new List<T>();
       using (SqliteConnection conn = new SqliteConnection(this.config.ConnectionString))
-      using (SqliteCommand cmd = new SqliteCommand("SELECT * FROM " + typeof (T).Name, conn))
+      using (SqliteCommand cmd = new SqliteCommand("SELECT * FROM " + typeof(T).Name, conn))
       {
         conn.Open();
         using (SqliteDataReader reader = cmd.ExecuteReader())
@@ -70,7 +70,7 @@ namespace SqlSugar
           while (reader.Read())
           {
             T row = new T();
-            foreach (PropertyInfo p in typeof (T).GetProperties())
+            foreach (PropertyInfo p in typeof(T).GetProperties())
             {
               if (reader[p.Name] != DBNull.Value)
                 p.SetValue(row, Convert.ChangeType(reader[p.Name], p.PropertyType));
@@ -84,16 +84,16 @@ namespace SqlSugar
 
     public SugarCommand Insertable<T>(T item)
     {
-      string[] names = typeof (T).GetProperties().Where(p => p.GetCustomAttribute<SugarColumn>()?.IsIdentity != true).Select(p => p.Name).ToArray();
-      string sql = "INSERT INTO " + typeof (T).Name + " (" + string.Join(", ", names) + ") VALUES (@" + string.Join(", @", names) + ")";
+      string[] names = typeof(T).GetProperties().Where(p => p.GetCustomAttribute<SugarColumn>()?.IsIdentity != true).Select(p => p.Name).ToArray();
+      string sql = "INSERT INTO " + typeof(T).Name + " (" + string.Join(", ", names) + ") VALUES (@" + string.Join(", @", names) + ")";
       return new SugarCommand(() => this.Execute(sql, item));
     }
 
     public SugarCommand Updateable<T>(T item)
     {
-      string key = SqlSugarClient.Key(typeof (T)).Name;
-      IEnumerable<string> sets = typeof (T).GetProperties().Where(p => p.Name != key).Select(p => p.Name + " = @" + p.Name);
-      string sql = "UPDATE " + typeof (T).Name + " SET " + string.Join(", ", sets) + " WHERE " + key + " = @" + key;
+      string key = Key(typeof(T)).Name;
+      IEnumerable<string> sets = typeof(T).GetProperties().Where(p => p.Name != key).Select(p => p.Name + " = @" + p.Name);
+      string sql = "UPDATE " + typeof(T).Name + " SET " + string.Join(", ", sets) + " WHERE " + key + " = @" + key;
       return new SugarCommand(() => this.Execute(sql, item));
     }
   }
@@ -109,13 +109,13 @@ namespace SqlSugar
 
     public void InitTables<T>()
     {
-      IEnumerable<string> columns = typeof (T).GetProperties().Select(p =>
+      IEnumerable<string> columns = typeof(T).GetProperties().Select(p =>
       {
         SugarColumn column = p.GetCustomAttribute<SugarColumn>();
-        string type = p.PropertyType == typeof (int) || p.PropertyType == typeof (long) ? "INTEGER" : "TEXT";
+        string type = p.PropertyType == typeof(int) || p.PropertyType == typeof(long) ? "INTEGER" : "TEXT";
         return p.Name + " " + type + (column?.IsPrimaryKey == true ? " PRIMARY KEY" : "") + (column?.IsIdentity == true ? " AUTOINCREMENT" : "");
       });
-      this.client.Execute("CREATE TABLE IF NOT EXISTS " + typeof (T).Name + " (" + string.Join(", ", columns) + ")", null);
+      this.client.Execute("CREATE TABLE IF NOT EXISTS " + typeof(T).Name + " (" + string.Join(", ", columns) + ")", null);
     }
   }
 
@@ -145,7 +145,7 @@ namespace SqlSugar
 
     public T InSingle(object id)
     {
-      PropertyInfo key = SqlSugarClient.Key(typeof (T));
+      PropertyInfo key = SqlSugarClient.Key(typeof(T));
       return this.rows.FirstOrDefault(row => key.GetValue(row).Equals(Convert.ChangeType(id, key.PropertyType)));
     }
   }

@@ -20,7 +20,7 @@ namespace Sunny.UI
   {
     public UIStyleManager(IContainer container)
     {
-      container.Add((IComponent) this);
+      container.Add(this);
     }
   }
 
@@ -40,8 +40,8 @@ namespace Sunny.UI
     {
       bool selected = e.Index == this.SelectedIndex;
       using (SolidBrush brush = new SolidBrush(selected ? this.TabSelectedColor : this.TabBackColor))
-        e.Graphics.FillRectangle((Brush) brush, e.Bounds);
-      TextRenderer.DrawText((IDeviceContext) e.Graphics, this.TabPages[e.Index].Text, this.Font, e.Bounds, selected ? this.ForeColor : this.TabUnSelectedForeColor);
+        e.Graphics.FillRectangle(brush, e.Bounds);
+      TextRenderer.DrawText(e.Graphics, this.TabPages[e.Index].Text, this.Font, e.Bounds, selected ? this.ForeColor : this.TabUnSelectedForeColor);
       base.OnDrawItem(e);
     }
   }

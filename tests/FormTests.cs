@@ -16,7 +16,7 @@ namespace draveza.Tests
     public FormTests()
     {
       File.Delete(AppDomain.CurrentDomain.BaseDirectory + "draveza.db");
-      FormTests.ShowMain().Dispose();
+      ShowMain().Dispose();
       BaseForm.api.DravezaUrlSave(new DravezaUrl() { serial = 2, name = "百度", jpm = "BD", url = "https://www.baidu.com" });
       BaseForm.api.DravezaUrlSave(new DravezaUrl() { serial = 1, name = "中国政府网", jpm = "ZGZFW", url = "https://www.gov.cn" });
     }
@@ -42,7 +42,7 @@ namespace draveza.Tests
     {
       Find<TextBox>(main, "uiTBox_name").Text = name;
       Find<TextBox>(main, "uiTBox_url").Text = url;
-      typeof (Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { new KeyEventArgs(Keys.Enter) });
+      typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { new KeyEventArgs(Keys.Enter) });
       return Rows(main);
     }
 
