@@ -10,14 +10,7 @@ namespace CefSharp
     Enabled,
   }
 
-  public interface IBrowserSettings
-  {
-    CefState FileAccessFromFileUrls { get; set; }
-
-    CefState UniversalAccessFromFileUrls { get; set; }
-  }
-
-  public class BrowserSettings : IBrowserSettings
+  public class BrowserSettings
   {
     public CefState FileAccessFromFileUrls { get; set; }
 
@@ -62,7 +55,7 @@ namespace CefSharp.WinForms
       this.Text = address;
     }
 
-    public IBrowserSettings BrowserSettings { get; set; }
+    public BrowserSettings BrowserSettings { get; set; }
 
     public void ShowDevTools()
     {
